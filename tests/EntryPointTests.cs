@@ -75,6 +75,35 @@ namespace Plugin.Tests
         }
 
         [Fact]
+        public void HostTagsReachSentryEventsAndNoRestaurantStillStarts()
+        {
+            IReadOnlyDictionary<string, string> Tags()
+            {
+                SentryEvent seen = null;
+                using (new EntryPoint())
+                {
+                    SentrySdk.ConfigureScope(scope => scope.AddEventProcessor(e => seen = e));
+                    Log.Warning("tagged");
+                }
+                return seen.Tags;
+            }
+
+            var tags = Tags();
+            Assert.Equal("Till 1", tags["TerminalName"]);
+            Assert.Equal("Hall", tags["TerminalsGroupName"]);
+            Assert.Equal("Cafe", tags["RestaurantName"]);
+            Assert.Equal("D-01", tags["DepartmentCode"]);
+            Assert.Equal("Cafe LLC", tags["CompanyName"]);
+
+            Resto.Front.Api.PluginContext.Operations.Restaurant = null;
+            tags = Tags();
+            Assert.Contains(tillLog.Lines, l => l.StartsWith("Warn Start project"));
+            Assert.Equal("Till 1", tags["TerminalName"]);
+            Assert.Null(tags["RestaurantName"]);
+            Assert.Null(tags["CompanyName"]);
+        }
+
+        [Fact]
         public void IikoSinkMapsLevelsToTillLog()
         {
             var sink = new IikoSink(null);

@@ -111,7 +111,7 @@ namespace Plugin
             var restaurant = PluginContext.Operations.GetHostRestaurant();
             item.DefaultTags.Add("RestaurantName", restaurant?.Name);
             item.DefaultTags.Add("DepartmentCode", restaurant?.DepartmentCode);
-            item.DefaultTags.Add("CompanyName", restaurant.CompanyName);
+            item.DefaultTags.Add("CompanyName", restaurant?.CompanyName);
             item.DefaultTags.Add("DepartmentId", restaurant?.DepartmentId.ToString()); 
         }
 
