@@ -74,19 +74,19 @@ namespace Plugin
                 .Enrich.WithProperty("SourceName", Consts.SourceName)
                 .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
                 .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
-                .WriteTo.Sentry(item =>
+                .WriteTo.Sentry(options =>
                 {
-                    item.Dsn = Consts.SentryDsn;
-                    item.SendDefaultPii = true;
-                    item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
-                    item.MaxBreadcrumbs = 200;
-                    item.Environment = Consts.ReleaseType;
-                    item.Release = Consts.ReleaseVersion;
+                    options.Dsn = Consts.SentryDsn;
+                    options.SendDefaultPii = true;
+                    options.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+                    options.MaxBreadcrumbs = 200;
+                    options.Environment = Consts.ReleaseType;
+                    options.Release = Consts.ReleaseVersion;
                     // Information and above are kept as breadcrumbs on later Sentry events. Only
                     // Warning and above are sent as events.
-                    item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
-                    item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
-                    AddIikoTags(item);
+                    options.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
+                    options.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
+                    AddIikoTags(options);
                 })
                 .WriteTo.IikoSink()
                 .CreateLogger();
@@ -95,24 +95,24 @@ namespace Plugin
         /// <summary>
         /// Добавляем дополнительные тэги из ресто в сообщение в логировании
         /// </summary>
-        /// <param name="item"></param>
-        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item)
+        /// <param name="options"></param>
+        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions options)
         {
             // Tags are read once, when the logger is built, and later host changes are not
             // reflected. A null host object gives null tag values through the ?. lookups.
             var terminal = PluginContext.Operations.GetHostTerminal();
-            item.DefaultTags.Add("TerminalId", terminal?.Id.ToString());
-            item.DefaultTags.Add("TerminalName", terminal?.Name);
+            options.DefaultTags.Add("TerminalId", terminal?.Id.ToString());
+            options.DefaultTags.Add("TerminalName", terminal?.Name);
             
             var terminalGroup = PluginContext.Operations.GetHostTerminalsGroup();
-            item.DefaultTags.Add("TerminalsGroupId", terminalGroup?.Id.ToString());
-            item.DefaultTags.Add("TerminalsGroupName", terminalGroup?.Name);
+            options.DefaultTags.Add("TerminalsGroupId", terminalGroup?.Id.ToString());
+            options.DefaultTags.Add("TerminalsGroupName", terminalGroup?.Name);
                     
             var restaurant = PluginContext.Operations.GetHostRestaurant();
-            item.DefaultTags.Add("RestaurantName", restaurant?.Name);
-            item.DefaultTags.Add("DepartmentCode", restaurant?.DepartmentCode);
-            item.DefaultTags.Add("CompanyName", restaurant?.CompanyName);
-            item.DefaultTags.Add("DepartmentId", restaurant?.DepartmentId.ToString()); 
+            options.DefaultTags.Add("RestaurantName", restaurant?.Name);
+            options.DefaultTags.Add("DepartmentCode", restaurant?.DepartmentCode);
+            options.DefaultTags.Add("CompanyName", restaurant?.CompanyName);
+            options.DefaultTags.Add("DepartmentId", restaurant?.DepartmentId.ToString()); 
         }
 
 
